@@ -10,6 +10,7 @@ using MediaResCommon.Events;
 using NorvoLix.Model;
 using NorvoLix.DB;
 using NorvoLix.Misc;
+using DataResult = MediaResCommon.Model.DataResult;
 
 
 namespace NorvoLix
