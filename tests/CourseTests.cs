@@ -11,14 +11,14 @@ using NorvoLix.Model;
 using Xunit;
 using Res = NorvoLix.Model.Resource;
 
-/// <summary>The course plug-in's data jobs as the host calls them, each test on a course of its own.</summary>
-public class CourseTests
+/// <summary>The course plug-in as the host creates it, each test on a course of its own.</summary>
+public class CourseBase
 {
     public static readonly Cara.InterfaceConnection db = Cara.ConnectionFactory.Create("", "127.0.0.1", "root", "", 3306, "ixneren2014", "mysql", 10);
     protected readonly IxneRenCatcher catcher = new IxneRenCatcher();
     protected readonly string rno = Guid.NewGuid().ToString("N");
 
-    public CourseTests()
+    public CourseBase()
     {
         catcher.SetUser(new GDUser { userId = "tester" });
         catcher.SetParentIdValue(rno);
@@ -45,7 +45,11 @@ public class CourseTests
     {
         return db.GetOne("select * from resource where gui=?g", gui);
     }
+}
 
+/// <summary>The course plug-in's data jobs.</summary>
+public class CourseTests : CourseBase
+{
     [Fact]
     public void ListsTheCoursesRowsWithItsMainResourceMessage()
     {
