@@ -39,7 +39,11 @@ public class ContextMenuTests : CourseBase, IDisposable
         catcher.SetWorkSpace("");
     }
 
-    List<Res> Load(params Res[] rows)
+    /// <summary>
+    /// Lists the course's rows as the host does, all selected. The records passed in are those just
+    /// added, named only so that a test reads in order; the list comes from GetAllResource.
+    /// </summary>
+    List<Res> Load(params Res[] added)
     {
         lv.Items.Clear();
         foreach (var res in catcher.GetAllResource().DataList)

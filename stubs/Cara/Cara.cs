@@ -56,22 +56,22 @@ namespace Cara
                 ConnectionTimeout = (uint)timeout,
                 CharacterSet = "utf8mb4",
             };
-            return new MySqlConnection(csb.ConnectionString);
+            return new PerCallConnection(csb.ConnectionString);
         }
     }
 
-    class MySqlConnection : InterfaceConnection
+    class PerCallConnection : InterfaceConnection
     {
         readonly string connectionString;
 
-        public MySqlConnection(string connectionString)
+        public PerCallConnection(string connectionString)
         {
             this.connectionString = connectionString;
         }
 
         T Run<T>(string sql, object[] values, Func<MySqlCommand, T> work)
         {
-            using (var conn = new MySqlConnector.MySqlConnection(connectionString))
+            using (var conn = new MySqlConnection(connectionString))
             using (var cmd = conn.CreateCommand())
             {
                 int i = 0;
