@@ -96,19 +96,18 @@ namespace Guodao.Database
 
         /// <summary>
         /// Sets the property named (ignoring case), converting the value to its type; null or ""
-        /// gives a value type its default. Returns false when there is no such property.
+        /// gives a value type its default. A name with no writable property is left alone.
         /// </summary>
-        public static bool SetProperty(object entity, string name, object value)
+        public static void SetProperty(object entity, string name, object value)
         {
             PropertyInfo p = entity.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
-            if (p == null || !p.CanWrite) return false;
+            if (p == null || !p.CanWrite) return;
             Type t = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
             if (value == null || value is DBNull || (value as string == "" && t != typeof(string)))
                 value = p.PropertyType.IsValueType && t == p.PropertyType ? Activator.CreateInstance(t) : null;
             else if (!t.IsInstanceOfType(value))
                 value = Convert.ChangeType(value, t);
             p.SetValue(entity, value, null);
-            return true;
         }
     }
 }
