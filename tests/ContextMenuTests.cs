@@ -193,7 +193,7 @@ public class ContextMenuTests : CourseBase, IDisposable
             Assert.Equal("视频", Stored(rows[1], "filetype"));
             Assert.Equal("old.mp4", Stored(rows[1], "filename"));
             for (int i = 0; i < 100 && rows[3]._status == "测"; i++) Thread.Sleep(100);
-            Assert.Equal("pdf", Stored(rows[2], "filetype"));
+            Assert.Equal("文档", Stored(rows[2], "filetype"));
             Assert.EndsWith("2.pdf", (string)Stored(rows[2], "filename"));
             Assert.Equal("无", rows[3]._status);
             Assert.Equal(DBNull.Value, Stored(rows[3], "filetype"));

@@ -30,6 +30,10 @@ namespace MediaResHost
             catcher.SetWorkSpace(args.Length > 2 ? args[2] : Environment.CurrentDirectory);
             catcher.SetParentIdValue(args[1]);
             Application.EnableVisualStyles();
+            // As on .NET Framework, an exception from a menu item or other UI event is shown and the
+            // program goes on; under Mono an unhandled one would end it.
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+            Application.ThreadException += (s, e) => MessageBox.Show(e.Exception.Message, e.Exception.GetType().Name);
             Application.Run(new HostForm(catcher, args[1]));
             return 0;
         }

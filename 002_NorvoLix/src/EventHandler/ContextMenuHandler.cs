@@ -338,7 +338,7 @@ namespace NorvoLix.EventHandler
                         string ext = MediaResCommon.Fun.FileType.GuessFileTypeFromWeb(link, Runtime.Cookie, Runtime.UserAgent);
                         if (ext.IsNotEmpty())
                         {
-                            res.SetValue("filetype", ext, "修改字段", "filetype");
+                            res.SetValue("filetype", MediaResCommon.Fun.FileType.TranslateFileType(ext), "修改字段", "filetype");
                             string fn = res.GetValue("filename", true)?.ToString();
                             if (fn.IsEmpty())
                             {
