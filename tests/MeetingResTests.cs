@@ -56,6 +56,21 @@ public class MeetingResTests
         Assert.Equal(new[] { "a", "b" }, result.DataList.Cast<Res>().Select(r => r.title).OrderBy(t => t));
         Assert.Equal(2, result.totalCount);
         Assert.Equal(1, result.totalPage);
+
+        Add("c");
+        Runtime.PageSize = 2;
+        Runtime.CurrentPage = 1;
+        try
+        {
+            var second = catcher.GetAllResource();
+            Assert.Equal(new[] { "c" }, second.DataList.Cast<Res>().Select(r => r.title));
+            Assert.Equal(2, second.totalPage);
+        }
+        finally
+        {
+            Runtime.PageSize = 500;
+            Runtime.CurrentPage = 0;
+        }
     }
 
     [Fact]

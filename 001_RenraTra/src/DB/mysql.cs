@@ -15,9 +15,10 @@ namespace RenraTra.DB
 
         /// <summary>
         /// Created once per mysql instance when the field is initialised, so every query from this
-        /// instance shares this one connection.
+        /// instance shares this one connection. The account comes from the environment variables
+        /// VELDERA_DB_USER and VELDERA_DB_PASSWORD.
         /// </summary>
-        InterfaceConnection conn = ConnectionFactory.Create("", "db.example", "db_user", "db_password", 3306, "veldera", "mysql", 3600);
+        InterfaceConnection conn = ConnectionFactory.Create("", "db.example", Environment.GetEnvironmentVariable("VELDERA_DB_USER"), Environment.GetEnvironmentVariable("VELDERA_DB_PASSWORD"), 3306, "veldera", "mysql", 3600);
 
         /// <summary>
         /// Returns null when there is no connection. Otherwise it returns the page rows plus totals
@@ -30,12 +31,12 @@ namespace RenraTra.DB
                 return null;
             }
 
-            // The page and size values are formatted into the LIMIT clause as given. The parent id
-            // is passed as a bound parameter.
+            // The page counts from 0; the LIMIT clause skips page * size rows. The parent id is
+            // passed as a bound parameter.
             string sql = string.Format("select * from {0} where {1}=?pkid limit {2}, {3}",
                 Config.TableName,
                 Config.ParentId,
-                page,
+                page * size,
                 size
                 );
             var list = conn.GetDataList(sql, parentId);
