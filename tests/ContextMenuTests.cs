@@ -225,6 +225,9 @@ public class ContextMenuTests : CourseBase, IDisposable
         Click("cb_user", "自动编号", "字段内自动编号");
         Assert.Equal(rows[0].id, Stored(rows[0], "id"));
         Assert.Equal("tester", Stored(rows[1], "cb_user"));
+        rows[0].orderno = "v2-2";
+        Click("orderno", "自动编号", "字段内自动编号");
+        Assert.Equal(new[] { "v2-2", "v2-3", "v2-4", "v2-5" }, rows.Select(r => Stored(r, "orderno")));
     }
 
     [Fact]

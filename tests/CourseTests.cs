@@ -66,6 +66,12 @@ public class CourseTests : CourseBase
         db.Update("insert into course set rno=?r, mainrestype=?t, mainrescount=?c", rno, "VI", 12);
         Assert.Single(catcher.GetAllResource().DataList);
         Assert.Equal(new[] { "主干资源=VI, 数量=12" }, messages);
+
+        Add("http://x/c.mp4");
+        Add("http://x/d.mp4");
+        var second = new NorvoLix.DB.mysql().GetData(rno, 1, 2);
+        Assert.Equal(new[] { "http://x/d.mp4" }, second.DataList.Select(r => r.GetSource()));
+        Assert.Equal(2, second.totalPage);
     }
 
     [Fact]

@@ -114,7 +114,7 @@ namespace NorvoLix.DB {
         }
 
         public DataResult GetData(object parentId, int page, int size = 500) {
-            string sql = string.Format("select * from {0} where {1}=?rno limit {2},{3}", Config.TableName, Config.ParentIdField, page, size);
+            string sql = string.Format("select * from {0} where {1}=?rno limit {2},{3}", Config.TableName, Config.ParentIdField, page * size, size);
             List<DataRow> rows = conn.GetDataList(sql, parentId);
             List<Resource> files = rows.Map(r => {
                 Resource f = new NorvoLix.Model.Resource();

@@ -54,7 +54,7 @@ namespace NorvoLix.EventHandler
                 newValue = newValue.Replace("【", "[");
                 newValue = newValue.Replace("】", "]");
                 newValue = newValue.Replace("？", "?");
-                newValue = newValue.Replace("-", "-");
+                newValue = newValue.Replace("－", "-");
                 newValue = newValue.Replace("、", "\\");
                 newValue = newValue.Replace("：", ":");
                 // Only records whose text actually changed are written and saved.
@@ -288,6 +288,7 @@ namespace NorvoLix.EventHandler
             ListView lv = tsmi.Tag as ListView;
             ListView.SelectedListViewItemCollection selectedItems = lv.SelectedItems;
             Runtime.sn = Runtime.sn + 1;
+            if (Runtime.sn >= 256) Runtime.sn = 1;
             int i = 0;
             Queue<MediaResCommon.Model.Resource> q = new Queue<MediaResCommon.Model.Resource>();
             foreach (ListViewItem item in selectedItems)
@@ -417,12 +418,11 @@ namespace NorvoLix.EventHandler
                     a = 1;
                 }
                 v = "";
-                // The prefix is everything before the first place the start number appears in the
-                // value, not before the trailing digits. A digit that occurs earlier in the value
-                // can therefore shorten the prefix.
+                // The prefix is everything before the last place the start number appears in the
+                // value, so "v2-2" numbers as "v2-2", "v2-3", and so on.
                 if (s.Contains(a.ToString()))
                 {
-                    v = s.Substring(0, s.IndexOf(a.ToString()));
+                    v = s.Substring(0, s.LastIndexOf(a.ToString()));
                 }
             }
             // A prefix that is only "-" is dropped, so "-5" numbers as "5", "6", and so on.
