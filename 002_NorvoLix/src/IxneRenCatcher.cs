@@ -143,39 +143,39 @@ namespace NorvoLix
             // 标题转换
             var titleLevel = new ToolStripMenuItem("标题转换");
 
-            ToolStripMenuItem titleLevelL2L1 = new ToolStripMenuItem("一级降二级");
+            ToolStripMenuItem titleLevelL1L2 = new ToolStripMenuItem("一级降二级");
             // The tag holds the source level then the target level as two digits. "12" moves level
             // 1 to level 2. Title_Level_Click reads this tag, so it must stay in step with the
             // caption.
-            titleLevelL2L1.Tag = "12";
-            titleLevel.DropDownItems.Add(titleLevelL2L1);
-            titleLevelL2L1.Click += new System.EventHandler(handler.Title_Level_Click);
-   
-            ToolStripMenuItem titleLevelL3L2 = new ToolStripMenuItem("一级降三级");
-            titleLevel.DropDownItems.Add(titleLevelL3L2);
-            titleLevelL3L2.Tag = "13";
-            titleLevelL3L2.Click += new System.EventHandler(handler.Title_Level_Click);
-
-
-            ToolStripMenuItem titleLevelL3L1 = new ToolStripMenuItem("二级降三级");
-            titleLevel.DropDownItems.Add(titleLevelL3L1);
-            titleLevelL3L1.Tag = "23";
-            titleLevelL3L1.Click += new System.EventHandler(handler.Title_Level_Click);
-
-            ToolStripMenuItem titleLevelL1L2 = new ToolStripMenuItem("三级升二级");
+            titleLevelL1L2.Tag = "12";
             titleLevel.DropDownItems.Add(titleLevelL1L2);
-            titleLevelL1L2.Tag = "32";
             titleLevelL1L2.Click += new System.EventHandler(handler.Title_Level_Click);
+   
+            ToolStripMenuItem titleLevelL1L3 = new ToolStripMenuItem("一级降三级");
+            titleLevel.DropDownItems.Add(titleLevelL1L3);
+            titleLevelL1L3.Tag = "13";
+            titleLevelL1L3.Click += new System.EventHandler(handler.Title_Level_Click);
 
-            ToolStripMenuItem titleLevelL2L3 = new ToolStripMenuItem("三级升一级");
+
+            ToolStripMenuItem titleLevelL2L3 = new ToolStripMenuItem("二级降三级");
             titleLevel.DropDownItems.Add(titleLevelL2L3);
-            titleLevelL2L3.Tag = "31";
+            titleLevelL2L3.Tag = "23";
             titleLevelL2L3.Click += new System.EventHandler(handler.Title_Level_Click);
 
-            ToolStripMenuItem titleLevelL3L1_2 = new ToolStripMenuItem("二级升一级");
-            titleLevel.DropDownItems.Add(titleLevelL3L1_2);
-            titleLevelL3L1_2.Tag = "21";
-            titleLevelL3L1_2.Click += new System.EventHandler(handler.Title_Level_Click);
+            ToolStripMenuItem titleLevelL3L2 = new ToolStripMenuItem("三级升二级");
+            titleLevel.DropDownItems.Add(titleLevelL3L2);
+            titleLevelL3L2.Tag = "32";
+            titleLevelL3L2.Click += new System.EventHandler(handler.Title_Level_Click);
+
+            ToolStripMenuItem titleLevelL3L1 = new ToolStripMenuItem("三级升一级");
+            titleLevel.DropDownItems.Add(titleLevelL3L1);
+            titleLevelL3L1.Tag = "31";
+            titleLevelL3L1.Click += new System.EventHandler(handler.Title_Level_Click);
+
+            ToolStripMenuItem titleLevelL2L1 = new ToolStripMenuItem("二级升一级");
+            titleLevel.DropDownItems.Add(titleLevelL2L1);
+            titleLevelL2L1.Tag = "21";
+            titleLevelL2L1.Click += new System.EventHandler(handler.Title_Level_Click);
 
             //修改文献类型
             var docTypechange = new ToolStripMenuItem("修改文献类型");
@@ -259,9 +259,8 @@ namespace NorvoLix
             var distinguishMpfour = new ToolStripMenuItem("规整名称MP4--SRT");
             distinguishMpfour.Click += new System.EventHandler(handler.MiMp4_Srt_Name_Click);
             
-            // The order of this list is the order the entries appear in the right-click menu. The
-            // item built but not in this list is autoOrderNoSet's parent menu's child; only
-            // top-level items are returned.
+            // The order of this list is the order the entries appear in the right-click menu. Only
+            // top-level items are returned; the others hang in their submenus.
             return new List<ToolStripMenuItem>() { cleanChar, titleLevel, docTypechange, filenamechangemenu,
                 filetypechangemenu, autoOrderNo, mainRes, downloadpage ,RenameLocalFile,distinguishMpfour };
         }
@@ -337,8 +336,7 @@ namespace NorvoLix
             NorvoLix.Model.Resource res = new NorvoLix.Model.Resource();
             // The false argument is passed through to GetColumns unchanged; its meaning is set in
             // the Resource model.
-            List<string> ret = res.GetColumns(false);
-            return ret;
+            return res.GetColumns(false);
         }
         /// <summary>
         /// 返回标题字段名称
@@ -413,8 +411,7 @@ namespace NorvoLix
             // The list may be separated by commas or semicolons. Entries are trimmed and
             // lower-cased, so a caller comparing against it must lower-case field names too. An
             // empty entry, such as one left by a trailing separator, stays in the list as "".
-            List<string> list = Config.NoEditFields.Split(new char[] { ',', ';' }).Select(s => s.ToLower().Trim()).ToList();
-            return list;
+            return Config.NoEditFields.Split(new char[] { ',', ';' }).Select(s => s.ToLower().Trim()).ToList();
         }
         /// <summary>
         /// 通过浏览器得到资源时使用
