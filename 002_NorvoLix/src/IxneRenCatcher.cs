@@ -429,7 +429,7 @@ namespace NorvoLix
         /// <param name="use"></param>
         public void SetDbConnectionAgent(bool use)
         {
-            db.SetUserProxy(use);
+            db.SetUseProxy(use);
         }
         /// <summary>
         /// 返回本程序支持的父级名称,这个在直接启动程序时,用于选择课节用的

@@ -66,7 +66,7 @@ namespace NorvoLix.DB {
             
         }
 
-        public void SetUserProxy(bool use) {
+        public void SetUseProxy(bool use) {
             if(use) {
                 conn = connDefault;
             }
@@ -154,7 +154,6 @@ namespace NorvoLix.DB {
             else return null;
         }
         private string TestDuplicate(Resource res) {
-            bool duplicate = false;
             string validDuplicateFieldValue = (res.GetValue(Config.ValidDuplicateField, true)).ToString().Trim();
 
             if(Runtime.mode == "debug") {
@@ -183,9 +182,7 @@ namespace NorvoLix.DB {
                 return "没有sourcemd5值";
             }
             else {
-                duplicate = ValidDuplicate(validDuplicateFieldValue);
-
-                if(duplicate)
+                if(ValidDuplicate(validDuplicateFieldValue))
                     return "错误:重复数据";
                 else
                     return "";
@@ -314,8 +311,7 @@ namespace NorvoLix.DB {
             Log.Write(string.Format("GetOneCourse={0}",sw.Elapsed.TotalSeconds));
             // No course row for the current parent returns null.
             if(rows.Count > 0) {
-                Course course = new Course(rows[0]);
-                return course;
+                return new Course(rows[0]);
             }
             else return null;
         }
