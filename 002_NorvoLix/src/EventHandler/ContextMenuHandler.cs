@@ -146,7 +146,6 @@ namespace NorvoLix.EventHandler
             string colName = lv.Columns[colIndex].Text;
             for (int i = 0; i < selectedItems.Count; i++)
             {
-                ListViewItem item = selectedItems[i];
                 MediaResCommon.Model.Resource res = (selectedItems[i].Tag as MediaResCommon.Model.Resource);
                 // The Tag of the clicked item names the source level and the target level, for
                 // example "12" for level one to level two. The value moves to the target field and
@@ -204,10 +203,8 @@ namespace NorvoLix.EventHandler
             string colName = lv.Columns[colIndex].Text;
             for (int i = 0; i < selectedItems.Count; i++)
             {
-                ListViewItem item = selectedItems[i];
                 MediaResCommon.Model.Resource res = (selectedItems[i].Tag as MediaResCommon.Model.Resource);
-                string dt = tsmi.Tag.ToString();
-                res.SetValue("doctype", dt, "修改字段", "doctype");
+                res.SetValue("doctype", tsmi.Tag.ToString(), "修改字段", "doctype");
                 res.SetStatusUpdate(Config.StatusField); 
                 if (menuEditEvent != null) menuEditEvent(this, new SaveEventArgs(res));           
             }
@@ -225,7 +222,7 @@ namespace NorvoLix.EventHandler
             string fileType = "";
             if (frm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                fileType = frm.FileName;
+                fileType = frm.FileType;
             }
             else return;
             ToolStripMenuItem tsmi = (ToolStripMenuItem)sender;
@@ -429,7 +426,6 @@ namespace NorvoLix.EventHandler
             if (v == "-") v = "";
             for (int i = 0; i < selectedItems.Count; i++)
             {
-                ListViewItem item = selectedItems[i];
                 MediaResCommon.Model.Resource res = (selectedItems[i].Tag as MediaResCommon.Model.Resource);
                 res.SetValue(colName, $"{v}{a++}", "自动编号", colName);
                 res.SetStatusUpdate(Config.StatusField);

@@ -9,7 +9,7 @@ namespace NorvoLix.View
         /// Holds the chosen extension, such as "pdf", with no leading dot. It is only meaningful
         /// after the dialog returns OK.
         /// </summary>
-        public string FileName = "";
+        public string FileType = "";
         public frmFileType()
         {
             InitializeComponent();
@@ -20,44 +20,44 @@ namespace NorvoLix.View
         {
             // pdf is the fallback when no other button is checked. rbpdf is checked at design
             // time, so it is also what the dialog returns by default.
-            FileName = "pdf";
+            FileType = "pdf";
             if (rbdoc.Checked)
-                FileName = "doc";
+                FileType = "doc";
             else if (rbppt.Checked)
-                FileName = "ppt";
+                FileType = "ppt";
             else if (rbxls.Checked)
-                FileName = "xls";
+                FileType = "xls";
             else if (rbrtf.Checked)
-                FileName = "rtf";
+                FileType = "rtf";
             else if (rbtxt.Checked)
-                FileName = "txt";
+                FileType = "txt";
             else if (rbjpg.Checked)
-                FileName = "jpg";
+                FileType = "jpg";
             else if (rbpng.Checked)
-                FileName = "png";
+                FileType = "png";
             else if (rbtif.Checked)
-                FileName = "tif";
+                FileType = "tif";
             else if (rbbmp.Checked)
-                FileName = "bmp";
+                FileType = "bmp";
             else if (rbgif.Checked)
-                FileName = "gif";
+                FileType = "gif";
             else if (rbzip.Checked)
-                FileName = "zip";
+                FileType = "zip";
             else if (rbrar.Checked)
-                FileName = "rar";
+                FileType = "rar";
             else if (rbtar.Checked)
-                FileName = "tar";
+                FileType = "tar";
             else if (rbtgz.Checked)
-                FileName = "tgz";
+                FileType = "tgz";
             else if (rbgz.Checked)
-                FileName = "gz";
+                FileType = "gz";
             else if (rbmp3.Checked)
-                FileName = "mp3";
+                FileType = "mp3";
             else if (rbflv.Checked)
-                FileName = "flv";
+                FileType = "flv";
             else if (rbswf.Checked)
-                FileName = "swf";
-            // Setting DialogResult closes the modal dialog. Callers should read FileName only when
+                FileType = "swf";
+            // Setting DialogResult closes the modal dialog. Callers should read FileType only when
             // ShowDialog returns OK.
             this.DialogResult = System.Windows.Forms.DialogResult.OK;
         }
