@@ -47,7 +47,7 @@ public class CourseBase
     }
 }
 
-/// <summary>The course plug-in's data jobs.</summary>
+/// <summary>The course plug-in's data calls: records, connections, version and field lists.</summary>
 public class CourseTests : CourseBase
 {
     [Fact]
