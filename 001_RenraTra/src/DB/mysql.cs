@@ -95,9 +95,8 @@ namespace RenraTra.DB
             var list = conn.GetDataList(sql, primaryValue);
             if (list != null && list.Count > 0)
             {
-                var r = list[0];
                 var m = new Model.Resource();
-                m.InitRow(r);
+                m.InitRow(list[0]);
                 // Marks the record as coming from the table. This status column is never written
                 // back, because fields starting with "_" are skipped.
                 m.SetValue(Config.StatusField, "库");
